@@ -2,7 +2,6 @@ using CDSystem.Command;
 using CDSystem.Core;
 using CDSystem.DeviceControl.Model;
 using CDSystem.DeviceControl.Views;
-using CDSystem.FlowScheme.ViewModel;
 using CDSystem.Parameter;
 using Delta.Windows.Tools.Controls;
 using System.Windows;

@@ -20,8 +20,8 @@ namespace CDSystem.DeviceControl.Model
             {
                 sss += "      ";
             }
-            // Only Name is set; the BreakPoint property stays 0 whatever value was passed.
             Name ="-"+ sss + "◼ " +breakpoint.ToString("0.00")+" "+cmdString;
+            BreakPoint = breakpoint;
         }
         public CommandStr()
         {

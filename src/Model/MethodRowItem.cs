@@ -37,9 +37,7 @@ namespace CDSystem.DeviceControl.Model
             set
             {
                 name = value;
-                // Sends "Name" as the changed property instead of "MethodName", so a binding to
-                // MethodName does not refresh when it changes.
-                NotifyPropertyChanged("Name");
+                NotifyPropertyChanged("MethodName");
             }
         }
         public int TotalTimes

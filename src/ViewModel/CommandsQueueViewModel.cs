@@ -28,6 +28,10 @@ namespace CDSystem.DeviceControl.ViewModel
 
         public void StartWorker()
         {
+            // A worker that is still stopping from the run before is started again once it has
+            // ended, as the next run of a sequence starts at once.
+            if (_worker.IsBusy && _worker.CancellationPending)
+                System.Threading.Tasks.Task.Run(() => { while (_worker.IsBusy) System.Threading.Thread.Sleep(10); _worker.RunWorkerAsync(); });
             if (_worker.IsBusy) return;
             _worker.RunWorkerAsync();
         }

@@ -225,9 +225,8 @@ namespace CDSystem.DeviceControl.ViewModel
                     var methods = MethodBll.GetMethodsByParentMethodId(viewModel.SelectedMethod.MethodId);
                     for (int i = 0; i < methods.Count; i++)
                     {
-                        // XType is read before phaseList is replaced below, so the first run takes
-                        // it from the parent method and each later run from the child method that
-                        // came before it.
+                        // Each run's XType and commands come from its own child method's phase tree.
+                        phaseList = methods[i].MethodObj.DeSerializeXml<PhaseModeObject>();
                         MethodItem item = new MethodItem()
                         {
                             ResultFileIncludeDatetime = viewModel.IncludeDateTime,
@@ -239,9 +238,6 @@ namespace CDSystem.DeviceControl.ViewModel
                             MethodId = methods[i].MethodId,
                             XType = phaseList.Children[0].Command.CommandTag
                         };
-                        // Replaces phaseList with the child method's own phase tree, and its
-                        // commands are built from it.
-                        phaseList = methods[i].MethodObj.DeSerializeXml<PhaseModeObject>();
                         var scoutCmds = new List<CommandItem>();
                         CommandItemsNodesHelper.AddCommandItems(phaseList.Children, ref scoutCmds, phaseList.Children[0].Command);
                         item.Commands = scoutCmds;
@@ -482,7 +478,7 @@ namespace CDSystem.DeviceControl.ViewModel
 
             Methods = _methodsBuffer[StartTypeEnum.Method];
             if (Methods.Count > 0)
-                SelectedMethod = methods[0];
+                SelectedMethod = Methods[0];
         }
         public string SampleName
         {

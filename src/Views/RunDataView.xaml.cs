@@ -68,62 +68,62 @@ namespace CDSystem.DeviceControl.Views
             { 
                 Field = "Device", 
                 Data = IoC.Get<IStartupLoadService>().DeviceConfig.DeviceName,
-                IsShow = RunData.Default.A1,
+                IsShow = RunData.Default.Device,
             });
             _rundata.Add(SignalEnum.Connect, new CellItemModel() 
             { 
                 Field = "Connect",
                 Data = "Offline",
-                IsShow = RunData.Default.A2,
+                IsShow = RunData.Default.Connect,
             });
             _rundata.Add(SignalEnum.RunState, new CellItemModel() 
             { 
                 Field = "Run Status", 
                 Data = "",
-                IsShow = RunData.Default.A3,
+                IsShow = RunData.Default.RunState,
             });
 
             _rundata.Add(SignalEnum.Volume, new CellItemModel()
             {
                 Field = "Volume",
                 Data = "0.00",
-                IsShow = RunData.Default.A5,
+                IsShow = RunData.Default.Volume,
             });
             _rundata.Add(SignalEnum.Time, new CellItemModel()
             {
                 Field = "Time",
                 Data = "0.00",
-                IsShow = RunData.Default.A6,
+                IsShow = RunData.Default.Time,
             });
             _rundata.Add(SignalEnum.CurMethodName, new CellItemModel() 
             { 
                 Field = "Method Name", 
                 Data = "",
-                IsShow = RunData.Default.A10,
+                IsShow = RunData.Default.CurMethodName,
             });
             _rundata.Add(SignalEnum.CurPhase, new CellItemModel() 
             { 
                 Field = "Current Phase", 
                 Data = "",
-                IsShow = RunData.Default.A11,
+                IsShow = RunData.Default.CurPhase,
             });
             _rundata.Add(SignalEnum.DynamicVolume, new CellItemModel()
             {
                 Field = "Block Volume",
                 Data = "0.00",
-                IsShow = RunData.Default.A7,
+                IsShow = RunData.Default.DynamicVolume,
             });
             _rundata.Add(SignalEnum.DynamicTime, new CellItemModel()
             {
                 Field = "Block Time",
                 Data = "0.00",
-                IsShow = RunData.Default.A8,
+                IsShow = RunData.Default.DynamicTime,
             });
             _rundata.Add(SignalEnum.DynamicVolumeCV, new CellItemModel()
             {
                 Field = "Block CV",
                 Data = "0.00",
-                IsShow = RunData.Default.A9,
+                IsShow = RunData.Default.DynamicVolumeCV,
             });
 
     
@@ -248,7 +248,7 @@ namespace CDSystem.DeviceControl.Views
                     {
                         Field = "InletA",
                         Data = posName,
-                        IsShow = RunData.Default.InletValveAPos,
+                        IsShow = RunData.Default.InletAValvePos,
                     });
             }
             if (manager.BusinessDic.ContainsKey(BusinessRoleEnum.SysInletC) ||
@@ -275,7 +275,7 @@ namespace CDSystem.DeviceControl.Views
                     {
                         Field = "InletB",
                         Data = posName,
-                        IsShow = RunData.Default.InletValveBPos,
+                        IsShow = RunData.Default.InletBValvePos,
                     });
             }
 
@@ -473,6 +473,21 @@ namespace CDSystem.DeviceControl.Views
         {
             // This binds the dictionary values directly, not the Cells collection.
             itemsControl.ItemsSource = _rundata.Values;
+        }
+
+        private void Edit_Click(object sender, System.Windows.RoutedEventArgs e)
+        {
+            StartEdit();
+        }
+
+        private void Done_Click(object sender, System.Windows.RoutedEventArgs e)
+        {
+            EditComplete();
+        }
+
+        private void ColorMode_Click(object sender, System.Windows.RoutedEventArgs e)
+        {
+            ChangeColorMode((ColorMode)Enum.Parse(typeof(ColorMode), (string)((MenuItem)sender).Tag));
         }
 
         public int DataCellCount

@@ -18,8 +18,6 @@ using CDSystem.Database;
 using System.Collections.ObjectModel;
 using CDSystem.Parameter;
 using CDSystem.MsgBox;
-using CDSystem.FlowScheme.ViewModel;
-using CDSystem.Manual.Commands.Device;
 using CDSystem.Command;
 using DiagramDesigner;
 using System.Windows.Controls.Primitives;
@@ -133,7 +131,7 @@ namespace CDSystem.DeviceControl.Views
 
             // Multi-run start types get "_Run1..." appended, so the empty-name check below never
             // fires for them; this suffix is added again on each OK press that fails later.
-            if (_viewModel.StartType != StartEnum.Single) _viewModel.FileName += "_Run1...";
+            if (_viewModel.StartType != Model.StartTypeEnum.Method) _viewModel.FileName += "_Run1...";
 
             if (string.IsNullOrEmpty(_viewModel.FileName))
             {
