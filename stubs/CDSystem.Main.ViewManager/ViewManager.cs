@@ -60,7 +60,7 @@ namespace CDSystem.Main.ViewManager.CommandViewModel
             _canExecute = canExecute;
         }
 
-        public event EventHandler CanExecuteChanged;
+        public event EventHandler CanExecuteChanged { add { } remove { } }
 
         public bool CanExecute(object parameter)
         {
