@@ -29,7 +29,7 @@ namespace CDSystem.DeviceControl.Example
             IoC.Register<IStartupLoadService>(new StartupLoadService());
             IoC.Register<IProjectService>(new ProjectService());
             IoC.Register<IResourceService>(new ResourceService());
-            var config = DeviceConfigBll.GetConfig(DataStore.Current.DeviceConfigId);
+            var config = DataStore.Current.DeviceConfig;
             SystemParam.CurrentUser = DataStore.Current.CurrentUser;
             SystemParam.FlowRate = config.FlowRate;
             SystemParam.BaseOnItem.ColumnVolume = config.ColumnVolume;

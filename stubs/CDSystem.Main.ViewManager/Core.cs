@@ -113,7 +113,7 @@ namespace CDSystem.Common
         public bool isOpenManualControl { get; set; }
         public string RunResultDir { get; set; }
         public string ResultRules { get; set; }
-        public DeviceConfig DeviceConfig { get { return DeviceConfigBll.GetConfig(DataStore.Current.DeviceConfigId); } }
+        public DeviceConfig DeviceConfig { get { return DataStore.Current.DeviceConfig; } }
 
         public bool IsHasDeviceConfig()
         {

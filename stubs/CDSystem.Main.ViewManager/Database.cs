@@ -90,6 +90,12 @@ namespace CDSystem.Database.DbOperation
         {
             get { return Users.FirstOrDefault(u => u.UserName == UserName); }
         }
+
+        /// <summary>The configuration of the device the data file names; null when it has none.</summary>
+        public DeviceConfig DeviceConfig
+        {
+            get { return DeviceConfigBll.GetConfig(DeviceConfigId); }
+        }
     }
 
     public static class FolderBLL

@@ -57,7 +57,7 @@ namespace CDSystem.Command
         {
             get
             {
-                var config = DeviceConfigBll.GetConfig(DataStore.Current.DeviceConfigId) ?? new DeviceConfig();
+                var config = DataStore.Current.DeviceConfig ?? new DeviceConfig();
                 return config.Roles.ToDictionary(r => r, r => r == BusinessRoleEnum.TempControl
                     ? new DeteBusiness { WaveLength = config.WaveLengths, Signals = config.WaveLengths.Select((w, i) => SignalEnum.UV1 + i).ToList() }
                     : (object)r);
@@ -66,7 +66,7 @@ namespace CDSystem.Command
 
         public List<AirSensorItem> AirSensorItems
         {
-            get { return (DeviceConfigBll.GetConfig(DataStore.Current.DeviceConfigId) ?? new DeviceConfig()).AirSensors; }
+            get { return (DataStore.Current.DeviceConfig ?? new DeviceConfig()).AirSensors; }
         }
 
         public void Connect()

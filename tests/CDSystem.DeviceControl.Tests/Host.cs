@@ -1,4 +1,3 @@
-using System.Linq;
 using CDSystem.Common;
 using CDSystem.Core;
 using CDSystem.Core.Services;
@@ -22,8 +21,8 @@ namespace CDSystem.DeviceControl.Tests
             IoC.Register<IStartupLoadService>(new StartupLoadService());
             IoC.Register<IProjectService>(new ProjectService());
             SystemParam.CurrentUser = DataStore.Current.CurrentUser;
-            SystemParam.FlowRate = DataStore.Current.DeviceConfigs.First().FlowRate;
-            SystemParam.BaseOnItem.ColumnVolume = DataStore.Current.DeviceConfigs.First().ColumnVolume;
+            SystemParam.FlowRate = DataStore.Current.DeviceConfig.FlowRate;
+            SystemParam.BaseOnItem.ColumnVolume = DataStore.Current.DeviceConfig.ColumnVolume;
         }
     }
 }
