@@ -54,10 +54,11 @@ namespace CDSystem.DeviceControl.Example
                 menu.Children.Add(new GroupBox { Header = group.Key, Content = buttons });
             }
 
-            // Stop and Next phase disable themselves until the instrument has carried their command out.
+            // Stop and Next phase disable themselves until the instrument has carried their command out;
+            // Stop then follows the MethodStop permission, as its constructor does.
             SystemManager.GetInstance().CommandSent += (key, parameters, time) => window.Dispatcher.BeginInvoke(new Action(() =>
             {
-                if (key == CommandKeyEnum.StopRun) parts.OfType<StopBtn>().First().IsEanbled = true;
+                if (key == CommandKeyEnum.StopRun) parts.OfType<StopBtn>().First().IsEanbled = SystemParam.CurrentUser.GetPermission(OperateItemEnum.MethodStop);
                 if (key == CommandKeyEnum.SetNextPhase) parts.OfType<NextPhaseBtn>().First().IsEanbled = true;
             }));
 
