@@ -30,6 +30,10 @@ namespace CDSystem.DeviceControl.Menu
 
         public override void Execute()
         {
+            // While the worker is still stopping the run, the disconnect that follows it is already
+            // on its way.
+            if (_worker.IsBusy) return;
+
             // When idle, disconnect at once after OK; Cancel leaves the connection as is.
             if (SystemParam.RunType == RunTypeEnum.Idle)
             {
@@ -56,12 +60,13 @@ namespace CDSystem.DeviceControl.Menu
         }
 
         /// <summary>
-        /// Runs on the UI thread after the stop command returns, so disconnect always follows the
-        /// stop.
+        /// Runs on the UI thread after the stop command returns, so disconnect follows the stop; a
+        /// stop that failed leaves the connection as it is and shows why.
         /// </summary>
         private void Worker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            SystemManager.GetInstance().Disconnect();
+            if (e.Error == null) SystemManager.GetInstance().Disconnect();
+            else MsgBoxDialog.Show(System.Windows.Application.Current.MainWindow, e.Error.Message, "", MessageBoxButton.OK, MessageBoxImage.Error);
             _busyWin.Close();
         }
 
