@@ -15,6 +15,9 @@ namespace CDSystem.DeviceControl.ViewModel
         private BackgroundWorker _worker = new BackgroundWorker();
 
         private ConcurrentQueue<KeyValuePair<int, string>> _queues = new ConcurrentQueue<KeyValuePair<int, string>>();
+
+        // Held while the list is refilled and while the worker checks and sets a row.
+        private readonly object _collectionLock = new object();
         #endregion
 
         #region Constructor
@@ -55,8 +58,11 @@ namespace CDSystem.DeviceControl.ViewModel
                 KeyValuePair<int, string> pair;
                 if (_queues.Count > 0 && _queues.TryDequeue(out pair))
                 {
-                    if (pair.Key > this.CommandCollection.Count - 1 || pair.Key < 0) return;
-                    CommandCollection[pair.Key].State = pair.Value;
+                    lock (_collectionLock)
+                    {
+                        if (pair.Key > this.CommandCollection.Count - 1 || pair.Key < 0) return;
+                        CommandCollection[pair.Key].State = pair.Value;
+                    }
                 }
             }
             while (!_worker.CancellationPending);
@@ -70,11 +76,14 @@ namespace CDSystem.DeviceControl.ViewModel
         #region Methods
         public void InitCommandCollection(List<CommandItem> commands)
         {
-            CommandCollection.Clear();
-            foreach (CommandItem item in commands)
+            lock (_collectionLock)
             {
-                CommandCollection.Add(new CommandStr(item.CommandString, item.Level, item.BreakPoint));
-            }   
+                CommandCollection.Clear();
+                foreach (CommandItem item in commands)
+                {
+                    CommandCollection.Add(new CommandStr(item.CommandString, item.Level, item.BreakPoint));
+                }
+            }
         }
         #endregion
 
