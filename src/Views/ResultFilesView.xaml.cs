@@ -184,9 +184,10 @@ namespace CDSystem.DeviceControl.Views
                 }else if(item.IsDirectory)
                 {
                     TreeNode nodeItem = null;
-                    // The stored "Manual" folder is not added again. Its children load into the
-                    // existing manualNode, so the fixed Manual node appears only once.
-                    if (item.Description != "Manual")
+                    // The stored top "Manual" folder is not added again. Its children load into the
+                    // existing manualNode, so the fixed Manual node appears only once; a "Manual"
+                    // folder deeper down is an ordinary folder.
+                    if (item.Id != manualNode.Id)
                     {
                         nodeItem = new TreeNode()
                         {
