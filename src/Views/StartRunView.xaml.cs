@@ -129,15 +129,14 @@ namespace CDSystem.DeviceControl.Views
                 return;
             }
 
-            // Multi-run start types get "_Run1..." appended, so the empty-name check below never
-            // fires for them; this suffix is added again on each OK press that fails later.
-            if (_viewModel.StartType != Model.StartTypeEnum.Method) _viewModel.FileName += "_Run1...";
-
             if (string.IsNullOrEmpty(_viewModel.FileName))
             {
                 MsgBoxDialog.Show(IoC.Get<IResourceService>().GetString("Warning_FileRuleEmpty"), "Run method", MessageBoxButton.OK, MessageBoxImage.Exclamation);
                 return;
             }
+
+            // Multi-run start types get "_Run1..." appended once the name has passed the check.
+            if (_viewModel.StartType != Model.StartTypeEnum.Method) _viewModel.FileName += "_Run1...";
 
             // The chosen folder is only handed over after every check has passed.
             IoC.Get<IStartupLoadService>().RunResultDir = _viewModel.ResultSavePath;
