@@ -225,8 +225,10 @@ namespace CDSystem.DeviceControl.ViewModel
                     var methods = MethodBll.GetMethodsByParentMethodId(viewModel.SelectedMethod.MethodId);
                     for (int i = 0; i < methods.Count; i++)
                     {
-                        // Each run's XType and commands come from its own child method's phase tree.
+                        // Each run's XType and commands come from its own child method's phase tree;
+                        // a child that fails to deserialize is skipped, as in a sequence.
                         phaseList = methods[i].MethodObj.DeSerializeXml<PhaseModeObject>();
+                        if (phaseList == null) continue;
                         MethodItem item = new MethodItem()
                         {
                             ResultFileIncludeDatetime = viewModel.IncludeDateTime,
