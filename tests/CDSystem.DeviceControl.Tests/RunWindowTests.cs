@@ -92,6 +92,14 @@ namespace CDSystem.DeviceControl.Tests
             WaitFor(() => lines[1].State == "Done");
             Assert.Equal("Done", lines[1].State);
 
+            // Stopped and started again at once, as when the next run begins.
+            viewModel.StopWorker();
+            viewModel.StartWorker();
+            Thread.Sleep(100);
+            viewModel.PushState(1, "Again");
+            WaitFor(() => lines[1].State == "Again");
+            Assert.Equal("Again", lines[1].State);
+
             viewModel.PushState(2, "Done");
             viewModel.PushState(0, "Done");
             Thread.Sleep(200);
