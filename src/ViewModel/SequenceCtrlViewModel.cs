@@ -49,16 +49,19 @@ namespace CDSystem.DeviceControl.ViewModel
                 // A stop request zeroes the remaining delay so the grid shows no wait left.
                 if (StopFlag)
                 {
-                    if (_currentMethod != null) _currentMethod.Delay = 0;
+                    var stopped = _currentMethod;
+                    if (stopped != null) stopped.Delay = 0;
                     return;
                 }
 
                 Thread.Sleep(499);
                 if (_timerWorker.CancellationPending) return;
 
-                if (_currentMethod == null) return;
-                if (_currentMethod.Delay > 0) _currentMethod.Delay--;
-                if (0 == _currentMethod.Delay) return;
+                // One read of the current row, which the UI thread may replace or clear meanwhile.
+                var current = _currentMethod;
+                if (current == null) return;
+                if (current.Delay > 0) current.Delay--;
+                if (0 == current.Delay) return;
             }
         }
         #endregion
