@@ -55,8 +55,9 @@ namespace CDSystem.DeviceControl.Menu
                 var query = list.OrderBy(w => w.Time).ToList();
 
 
-                // Feeds one point per millisecond of sleep; the loop ends after the last point,
-                // and an empty list would fail on its first index.
+                // Feeds one point per millisecond of sleep; the loop ends after the last point, and
+                // a result with no signal curves replays nothing.
+                if (query.Count == 0) return;
                 while (true)
                 {
                     System.Threading.Thread.Sleep(1);
