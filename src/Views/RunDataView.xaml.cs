@@ -471,8 +471,7 @@ namespace CDSystem.DeviceControl.Views
 
         public void InitItems()
         {
-            // This binds the dictionary values directly, not the Cells collection.
-            itemsControl.ItemsSource = _rundata.Values;
+            itemsControl.ItemsSource = Cells;
         }
 
         private void Edit_Click(object sender, System.Windows.RoutedEventArgs e)
