@@ -9,7 +9,7 @@ using CDSystem.Parameter;
 namespace CDSystem.DeviceControl.Menu
 {
         /// <summary>
-        /// Check button for the curve pane, held in row test1.
+        /// Check button for the curve pane, held in row curvesRow.
         /// </summary>
         [CDSystem.Core.MenuPartAttribute(BaseMenu = "ViewGroup",PreviousMenu="RunData")]
         public class CurvesBtn : CDSystem.Core.MenuPart
@@ -29,19 +29,19 @@ namespace CDSystem.DeviceControl.Menu
                 {
                     // Curves take 2* and the lower row 1*, so with both shown the split is two
                     // thirds to one third.
-                    ObjectManager.InstrumentControlView.test1.Height = new System.Windows.GridLength(2, System.Windows.GridUnitType.Star);
+                    ObjectManager.InstrumentControlView.curvesRow.Height = new System.Windows.GridLength(2, System.Windows.GridUnitType.Star);
                     // The lower row is re-sized only if it is visible, so it is not reopened while
                     // all its panes are off.
-                    if (ObjectManager.InstrumentControlView.test2.Height.Value > 0)
+                    if (ObjectManager.InstrumentControlView.lowerRow.Height.Value > 0)
                     {
-                        ObjectManager.InstrumentControlView.test2.Height = new System.Windows.GridLength(1, System.Windows.GridUnitType.Star);
+                        ObjectManager.InstrumentControlView.lowerRow.Height = new System.Windows.GridLength(1, System.Windows.GridUnitType.Star);
                     }
                 }
                 else
                 {
                     // Only the curve row collapses; the lower row keeps its size and takes the
                     // space.
-                    ObjectManager.InstrumentControlView.test1.Height = new System.Windows.GridLength(0);
+                    ObjectManager.InstrumentControlView.curvesRow.Height = new System.Windows.GridLength(0);
 
                 }
             }

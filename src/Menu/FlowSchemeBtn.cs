@@ -7,7 +7,7 @@ using CDSystem.Parameter;
 namespace CDSystem.DeviceControl.Menu
 {
     /// <summary>
-    /// Check button for the flow scheme pane, which sits in column ctes1 of the lower row test2.
+    /// Check button for the flow scheme pane, which sits in column flowSchemeColumn of lowerRow.
     /// </summary>
     [CDSystem.Core.MenuPartAttribute(BaseMenu = "ViewGroup", PreviousMenu = "LogBook")]
     public class FlowSchemeBtn : CDSystem.Core.MenuPart
@@ -26,37 +26,37 @@ namespace CDSystem.DeviceControl.Menu
             {
                 // Collapse this column; the lower row collapses only when the log and status
                 // columns are also zero.
-                ObjectManager.InstrumentControlView.ctes1.Width = new System.Windows.GridLength(0);
-                if ( ObjectManager.InstrumentControlView.ctest0.Width.Value == 0 &&  ObjectManager.InstrumentControlView.ctest2.Width.Value == 0)
+                ObjectManager.InstrumentControlView.flowSchemeColumn.Width = new System.Windows.GridLength(0);
+                if ( ObjectManager.InstrumentControlView.logBookColumn.Width.Value == 0 &&  ObjectManager.InstrumentControlView.statusColumn.Width.Value == 0)
                 {
-                    ObjectManager.InstrumentControlView.test2.Height = new System.Windows.GridLength(0);
+                    ObjectManager.InstrumentControlView.lowerRow.Height = new System.Windows.GridLength(0);
                 }
             }
             else
             {
                 // Restore the curve row's 2* share only if it is shown.
-                if (ObjectManager.InstrumentControlView.test1.Height.Value > 0)
+                if (ObjectManager.InstrumentControlView.curvesRow.Height.Value > 0)
                 {
-                    ObjectManager.InstrumentControlView.test1.Height = new System.Windows.GridLength(2, System.Windows.GridUnitType.Star);
+                    ObjectManager.InstrumentControlView.curvesRow.Height = new System.Windows.GridLength(2, System.Windows.GridUnitType.Star);
                 }
                 // Reopen the lower row if all of its panes had been hidden.
-                if (ObjectManager.InstrumentControlView.test2.Height.Value == 0)
+                if (ObjectManager.InstrumentControlView.lowerRow.Height.Value == 0)
                 {
-                    ObjectManager.InstrumentControlView.test2.Height = new System.Windows.GridLength(1, System.Windows.GridUnitType.Star);
+                    ObjectManager.InstrumentControlView.lowerRow.Height = new System.Windows.GridLength(1, System.Windows.GridUnitType.Star);
                 }
 
 
                 // Flow takes 2* and visible neighbours 1*, e.g. with all three shown: 25%, 50%,
                 // 25%.
-                ObjectManager.InstrumentControlView.ctes1.Width = new System.Windows.GridLength(2, System.Windows.GridUnitType.Star);
-                if (ObjectManager.InstrumentControlView.ctest0.Width.Value > 0)
+                ObjectManager.InstrumentControlView.flowSchemeColumn.Width = new System.Windows.GridLength(2, System.Windows.GridUnitType.Star);
+                if (ObjectManager.InstrumentControlView.logBookColumn.Width.Value > 0)
                 {
-                    ObjectManager.InstrumentControlView.ctest0.Width = new System.Windows.GridLength(1, System.Windows.GridUnitType.Star);
+                    ObjectManager.InstrumentControlView.logBookColumn.Width = new System.Windows.GridLength(1, System.Windows.GridUnitType.Star);
                 }
 
-                if (ObjectManager.InstrumentControlView.ctest2.Width.Value > 0)
+                if (ObjectManager.InstrumentControlView.statusColumn.Width.Value > 0)
                 {
-                    ObjectManager.InstrumentControlView.ctest2.Width = new System.Windows.GridLength(1, System.Windows.GridUnitType.Star);
+                    ObjectManager.InstrumentControlView.statusColumn.Width = new System.Windows.GridLength(1, System.Windows.GridUnitType.Star);
                 }
             }
         }

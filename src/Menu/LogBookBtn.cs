@@ -9,7 +9,7 @@ using CDSystem.Parameter;
 namespace CDSystem.DeviceControl.Menu
 {
     /// <summary>
-    /// Check button for the log book pane, which sits in column ctest0 of the lower row test2.
+    /// Check button for the log book pane, which sits in column logBookColumn of lowerRow.
     /// </summary>
     [CDSystem.Core.MenuPartAttribute(BaseMenu = "ViewGroup", PreviousMenu = "Curves")]
     public class LogBookBtn : CDSystem.Core.MenuPart
@@ -30,35 +30,35 @@ namespace CDSystem.DeviceControl.Menu
             {
                 // Collapse the log column; the lower row collapses only when the flow and status
                 // columns are also zero.
-                ObjectManager.InstrumentControlView.ctest0.Width = new System.Windows.GridLength(0);
-                if (ObjectManager.InstrumentControlView.ctes1.Width.Value == 0 && ObjectManager.InstrumentControlView.ctest2.Width.Value == 0)
+                ObjectManager.InstrumentControlView.logBookColumn.Width = new System.Windows.GridLength(0);
+                if (ObjectManager.InstrumentControlView.flowSchemeColumn.Width.Value == 0 && ObjectManager.InstrumentControlView.statusColumn.Width.Value == 0)
                 {
-                    ObjectManager.InstrumentControlView.test2.Height = new System.Windows.GridLength(0);
+                    ObjectManager.InstrumentControlView.lowerRow.Height = new System.Windows.GridLength(0);
                 }
             }
             else
             {
                 // Restore the curve row's 2* share only if it is shown.
-                if (ObjectManager.InstrumentControlView.test1.Height.Value > 0)
+                if (ObjectManager.InstrumentControlView.curvesRow.Height.Value > 0)
                 {
-                    ObjectManager.InstrumentControlView.test1.Height = new System.Windows.GridLength(2, System.Windows.GridUnitType.Star);
+                    ObjectManager.InstrumentControlView.curvesRow.Height = new System.Windows.GridLength(2, System.Windows.GridUnitType.Star);
                 }
                 // Reopen the lower row if every pane in it was hidden.
-                if (ObjectManager.InstrumentControlView.test2.Height.Value == 0)
+                if (ObjectManager.InstrumentControlView.lowerRow.Height.Value == 0)
                 {
-                    ObjectManager.InstrumentControlView.test2.Height = new System.Windows.GridLength(1, System.Windows.GridUnitType.Star);
+                    ObjectManager.InstrumentControlView.lowerRow.Height = new System.Windows.GridLength(1, System.Windows.GridUnitType.Star);
                 }
                    
                 // Log and status take 1* and flow 2* when visible; hidden columns stay at zero.
-                ObjectManager.InstrumentControlView.ctest0.Width = new System.Windows.GridLength(1, System.Windows.GridUnitType.Star);
-                if (ObjectManager.InstrumentControlView.ctest2.Width.Value > 0)
+                ObjectManager.InstrumentControlView.logBookColumn.Width = new System.Windows.GridLength(1, System.Windows.GridUnitType.Star);
+                if (ObjectManager.InstrumentControlView.statusColumn.Width.Value > 0)
                 {
-                    ObjectManager.InstrumentControlView.ctest2.Width = new System.Windows.GridLength(1, System.Windows.GridUnitType.Star);
+                    ObjectManager.InstrumentControlView.statusColumn.Width = new System.Windows.GridLength(1, System.Windows.GridUnitType.Star);
                 }
 
-                if (ObjectManager.InstrumentControlView.ctes1.Width.Value > 0)
+                if (ObjectManager.InstrumentControlView.flowSchemeColumn.Width.Value > 0)
                 {
-                    ObjectManager.InstrumentControlView.ctes1.Width = new System.Windows.GridLength(2, System.Windows.GridUnitType.Star);
+                    ObjectManager.InstrumentControlView.flowSchemeColumn.Width = new System.Windows.GridLength(2, System.Windows.GridUnitType.Star);
                 }
             } 
         }

@@ -10,7 +10,7 @@ using System.Windows;
 namespace CDSystem.DeviceControl.Menu
 {
     /// <summary>
-    /// Check button for the run data pane, held in row test0.
+    /// Check button for the run data pane, held in row runDataRow.
     /// </summary>
     [CDSystem.Core.MenuPartAttribute(BaseMenu = "ViewGroup")]
     public class RunDataBtn : CDSystem.Core.MenuPart
@@ -29,14 +29,14 @@ namespace CDSystem.DeviceControl.Menu
                 if (IsChecked)
                 {
                         // Auto height sizes the row to its items, which are built again on show.
-                        ObjectManager.InstrumentControlView.test0.Height = new System.Windows.GridLength(1, System.Windows.GridUnitType.Auto);
+                        ObjectManager.InstrumentControlView.runDataRow.Height = new System.Windows.GridLength(1, System.Windows.GridUnitType.Auto);
                         ObjectManager.InstrumentControlView.runDataView.InitItems();
                 }
                 else
                 {
                     // Items are cleared while hidden, so none are kept updating in a zero-height
                     // row.
-                    ObjectManager.InstrumentControlView.test0.Height = new System.Windows.GridLength(0);
+                    ObjectManager.InstrumentControlView.runDataRow.Height = new System.Windows.GridLength(0);
                         ObjectManager.InstrumentControlView.runDataView.ClearItems();
                 }
             }

@@ -9,7 +9,7 @@ using CDSystem.Parameter;
 namespace CDSystem.DeviceControl.Menu
 {
     /// <summary>
-    /// Check button for the status pane, which sits in column ctest2 of the lower row test2.
+    /// Check button for the status pane, which sits in column statusColumn of lowerRow.
     /// </summary>
     [CDSystem.Core.MenuPartAttribute(BaseMenu = "ViewGroup", PreviousMenu = "FlowScheme")]
     public class RunStatusBtn : CDSystem.Core.MenuPart
@@ -28,40 +28,40 @@ namespace CDSystem.DeviceControl.Menu
             ObjectManager.InstrumentControlView.statusMsg.Visibility = IsChecked ? System.Windows.Visibility.Visible : System.Windows.Visibility.Collapsed;
             if (!IsChecked)
             {
-                // Collapse this column; the whole lower row collapses only when the log (ctest0)
-                // and flow (ctes1) columns are already zero.
-                ObjectManager.InstrumentControlView.ctest2.Width = new System.Windows.GridLength(0);
-                if (ObjectManager.InstrumentControlView.ctes1.Width.Value == 0 && ObjectManager.InstrumentControlView.ctest0.Width.Value == 0)
+                // Collapse this column; the whole lower row collapses only when logBookColumn and
+                // flowSchemeColumn are already zero.
+                ObjectManager.InstrumentControlView.statusColumn.Width = new System.Windows.GridLength(0);
+                if (ObjectManager.InstrumentControlView.flowSchemeColumn.Width.Value == 0 && ObjectManager.InstrumentControlView.logBookColumn.Width.Value == 0)
                 {
-                    ObjectManager.InstrumentControlView.test2.Height = new System.Windows.GridLength(0);
+                    ObjectManager.InstrumentControlView.lowerRow.Height = new System.Windows.GridLength(0);
                 }
             }
             else
             {
                 // Reset the curve row to 2* only if it is shown, so a hidden curve pane stays
                 // hidden.
-                if (ObjectManager.InstrumentControlView.test1.Height.Value > 0)
+                if (ObjectManager.InstrumentControlView.curvesRow.Height.Value > 0)
                 {
-                    ObjectManager.InstrumentControlView.test1.Height = new System.Windows.GridLength(2, System.Windows.GridUnitType.Star);
+                    ObjectManager.InstrumentControlView.curvesRow.Height = new System.Windows.GridLength(2, System.Windows.GridUnitType.Star);
                 }
 
                 // Reopen the lower row if every pane in it had been hidden.
-                if (ObjectManager.InstrumentControlView.test2.Height.Value == 0)
+                if (ObjectManager.InstrumentControlView.lowerRow.Height.Value == 0)
                 {
-                    ObjectManager.InstrumentControlView.test2.Height = new System.Windows.GridLength(1, System.Windows.GridUnitType.Star);
+                    ObjectManager.InstrumentControlView.lowerRow.Height = new System.Windows.GridLength(1, System.Windows.GridUnitType.Star);
                 }
                     
-                ObjectManager.InstrumentControlView.ctest2.Width = new System.Windows.GridLength(1, System.Windows.GridUnitType.Star);
+                ObjectManager.InstrumentControlView.statusColumn.Width = new System.Windows.GridLength(1, System.Windows.GridUnitType.Star);
                 // Neighbour columns are re-sized only when visible, keeping proportions log 1 :
                 // flow 2 : status 1, e.g. 25%, 50%, 25% of the width.
-                if (ObjectManager.InstrumentControlView.ctest0.Width.Value > 0)
+                if (ObjectManager.InstrumentControlView.logBookColumn.Width.Value > 0)
                 {
-                    ObjectManager.InstrumentControlView.ctest0.Width = new System.Windows.GridLength(1, System.Windows.GridUnitType.Star);
+                    ObjectManager.InstrumentControlView.logBookColumn.Width = new System.Windows.GridLength(1, System.Windows.GridUnitType.Star);
                 }
 
-                if (ObjectManager.InstrumentControlView.ctes1.Width.Value > 0)
+                if (ObjectManager.InstrumentControlView.flowSchemeColumn.Width.Value > 0)
                 {
-                    ObjectManager.InstrumentControlView.ctes1.Width = new System.Windows.GridLength(2, System.Windows.GridUnitType.Star);
+                    ObjectManager.InstrumentControlView.flowSchemeColumn.Width = new System.Windows.GridLength(2, System.Windows.GridUnitType.Star);
                 }
             }
         }
