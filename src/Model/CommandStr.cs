@@ -13,14 +13,14 @@ namespace CDSystem.DeviceControl.Model
         private string _state = "";
         public CommandStr(string cmdString,int level,double breakpoint) 
         {
-            string sss = "";
+            string indent = "";
             // Each level adds six spaces, so level 2 with breakpoint 1.5 and "Wash" gives "-" + 12
             // spaces + "◼ 1.50 Wash".
             for (int i = 0; i < level; i++)
             {
-                sss += "      ";
+                indent += "      ";
             }
-            Name ="-"+ sss + "◼ " +breakpoint.ToString("0.00")+" "+cmdString;
+            Name ="-"+ indent + "◼ " +breakpoint.ToString("0.00")+" "+cmdString;
             BreakPoint = breakpoint;
         }
         public CommandStr()

@@ -11,7 +11,7 @@ namespace CDSystem.DeviceControl.Model
         private string name = string.Empty;
         private int _totalTimes = 1;
         private int _time = 0;
-        private long _breakpoint;
+        private long _delay;
         private string _state = "";
         private string _sample = "";
         public int MethodIndex { get; set; } = 0;
@@ -68,11 +68,11 @@ namespace CDSystem.DeviceControl.Model
         {
             get
             {
-                return _breakpoint;
+                return _delay;
             }
             set
             {
-                _breakpoint = value;
+                _delay = value;
                 NotifyPropertyChanged("Delay");
             }
         }
