@@ -99,7 +99,7 @@ namespace CDSystem.DeviceControl.ViewModel
 
         public void InitFolderModel()
         {
-            _folderModel.DoubleClickCommand = new DelegateCommand(new Action<object>(DoubleFolderClick), new Func<object, bool>(CanDoubleFolderClick));
+            _folderModel.DoubleClickCommand = new DelegateCommand(DoubleFolderClick, CanDoubleFolderClick);
         }
         private bool CanDoubleFolderClick(object obj)
         {
@@ -153,9 +153,9 @@ namespace CDSystem.DeviceControl.ViewModel
             var lmd = lmdList.Find(p => p.FolderId == tn.Id);
             if (lmd == null)
             {
-                string sss = Application.Current.FindResource("Msg_DCApprovedMethod").ToString();
-                string sss1 = Application.Current.FindResource("Msg_FailInfo").ToString();
-                MessageBox.Show(sss, sss1, MessageBoxButton.OKCancel, MessageBoxImage.Error);
+                string message = Application.Current.FindResource("Msg_DCApprovedMethod").ToString();
+                string caption = Application.Current.FindResource("Msg_FailInfo").ToString();
+                MessageBox.Show(message, caption, MessageBoxButton.OKCancel, MessageBoxImage.Error);
                 return;
             }
 
@@ -250,17 +250,17 @@ namespace CDSystem.DeviceControl.ViewModel
                 case StartTypeEnum.Sequence:
                     var seqSubMethods = new List<MethodItem>();
 
-                    var seqMethodsFileds = method.MethodObj.DeSerializeXml<List<MethodQueueItem>>();
-                    if (seqMethodsFileds == null || seqMethodsFileds.Count == 0) return;
+                    var seqQueueItems = method.MethodObj.DeSerializeXml<List<MethodQueueItem>>();
+                    if (seqQueueItems == null || seqQueueItems.Count == 0) return;
 
-                    foreach (var im in seqMethodsFileds)
+                    foreach (var im in seqQueueItems)
                     {
-                        var subMethodIndex = MethodBll.GetMethod(im.MethodId);
+                        var subMethod = MethodBll.GetMethod(im.MethodId);
                         // A queue entry whose method cannot be loaded stops the whole start and
                         // nothing runs; an entry that fails to deserialize is only skipped.
-                        if (subMethodIndex == null) return;
+                        if (subMethod == null) return;
 
-                        var tmpPhaseObj = subMethodIndex.MethodObj.DeSerializeXml<PhaseModeObject>();
+                        var tmpPhaseObj = subMethod.MethodObj.DeSerializeXml<PhaseModeObject>();
                         if (tmpPhaseObj == null) { continue; }
                         var seqCmds = new List<CommandItem>();
                         CommandItemsNodesHelper.AddCommandItems(tmpPhaseObj.Children, ref seqCmds, tmpPhaseObj.Children[0].Command);
@@ -285,15 +285,15 @@ namespace CDSystem.DeviceControl.ViewModel
                 case StartTypeEnum.AutoSampler:
                     var autoSamplerSubMethods = new List<MethodItem>();
 
-                    var autoSamplerMethodsFileds = method.MethodObj.DeSerializeXml<ObservableCollection<AutoSamplerItem>>();
-                    if (autoSamplerMethodsFileds == null || autoSamplerMethodsFileds.Count == 0) return;
+                    var autoSamplerItems = method.MethodObj.DeSerializeXml<ObservableCollection<AutoSamplerItem>>();
+                    if (autoSamplerItems == null || autoSamplerItems.Count == 0) return;
 
-                    foreach (var autoSamplerItem in autoSamplerMethodsFileds)
+                    foreach (var autoSamplerItem in autoSamplerItems)
                     {
-                        var subMethodIndex = MethodBll.GetMethod(autoSamplerItem.MethodId);
-                        if (subMethodIndex == null) return;
+                        var subMethod = MethodBll.GetMethod(autoSamplerItem.MethodId);
+                        if (subMethod == null) return;
 
-                        var tmpPhaseObj = subMethodIndex.MethodObj.DeSerializeXml<PhaseModeObject>();
+                        var tmpPhaseObj = subMethod.MethodObj.DeSerializeXml<PhaseModeObject>();
                         if (tmpPhaseObj == null) { continue; }
 
                         // Changes the deserialized copy in place before flattening, so the queue
@@ -458,7 +458,7 @@ namespace CDSystem.DeviceControl.ViewModel
         string _fileName = string.Empty;
         string _sample = string.Empty;
         string _rule = string.Empty;
-        StartTypeEnum _runType = StartTypeEnum.Method;
+        StartTypeEnum _startType = StartTypeEnum.Method;
         string _savePath = string.Empty;
         List<Method> _methods = new List<Method>();
         Method _selected = null;
@@ -518,12 +518,12 @@ namespace CDSystem.DeviceControl.ViewModel
 
         public StartTypeEnum StartType
         {
-            get { return _runType; }
+            get { return _startType; }
             set
             {
-                _runType = value;
+                _startType = value;
                 // Switching run type swaps the method list but keeps SelectedMethod as it is.
-                Methods = _methodsBuffer[_runType];
+                Methods = _methodsBuffer[_startType];
             }
         }
 
@@ -564,24 +564,24 @@ namespace CDSystem.DeviceControl.ViewModel
         /// "A" and sample "S1" gives base "A_S1" and name "A_S1" followed by a timestamp such as
         /// "24-05-01 13.45.10".
         /// </summary>
-        private string GetFormatString(string tt, string methodName)
+        private string GetFormatString(string rule, string methodName)
         {
-            if (tt.Contains("%D"))
+            if (rule.Contains("%D"))
             {
-                tt = tt.Replace("%D", "");
+                rule = rule.Replace("%D", "");
                 IncludeDateTime = true;
             }
             else
             {
                 IncludeDateTime = false;
             }
-            tt = tt.Replace("%m", methodName);
-            tt = tt.Replace("%n", "001");
-            tt = tt.Replace("%e", IoC.Get<IStartupLoadService>().DeviceConfig.DeviceName);
-            tt = tt.Replace("%Q", SampleName);
-            FileNameBase = tt;
-            if (IncludeDateTime) tt += DateTime.Now.ToString("yy-MM-dd HH.mm.ss");
-            return tt;
+            rule = rule.Replace("%m", methodName);
+            rule = rule.Replace("%n", "001");
+            rule = rule.Replace("%e", IoC.Get<IStartupLoadService>().DeviceConfig.DeviceName);
+            rule = rule.Replace("%Q", SampleName);
+            FileNameBase = rule;
+            if (IncludeDateTime) rule += DateTime.Now.ToString("yy-MM-dd HH.mm.ss");
+            return rule;
         }
         public event PropertyChangedEventHandler PropertyChanged;
         protected void OnPropertyChanged(string propertyName)
