@@ -34,20 +34,19 @@ namespace CDSystem.DeviceControl.Menu
             {
 
                 // Loads a saved result from a fixed path; the replay needs this file to exist.
-                ResultViewModel m0 = Main.ViewManager.CommandViewModel.SerializeUnits.DeSerialize<ResultViewModel>("D:\\aaa1111\\Data");
+                ResultViewModel result = Main.ViewManager.CommandViewModel.SerializeUnits.DeSerialize<ResultViewModel>("D:\\aaa1111\\Data");
 
                 int i = 0;
                 DateTime dt = DateTime.Now;
-                string[] arrSignalName = Enum.GetNames(typeof(SignalEnum));
                 List<SignalItem> list = new List<SignalItem>();
 
-                string[] arrSignalName0 = Enum.GetNames(typeof(SignalEnum));
+                string[] signalNames = Enum.GetNames(typeof(SignalEnum));
                 // Only curves whose name matches a SignalEnum member are replayed.
-                foreach (var cc in m0.DataViewModels.DataModels)
+                foreach (var curve in result.DataViewModels.DataModels)
                 {
 
-                        if (arrSignalName0.Contains(cc.CurveName))
-                            list.AddRange(cc.Datas);
+                        if (signalNames.Contains(curve.CurveName))
+                            list.AddRange(curve.Datas);
 
                 
                 }
@@ -64,15 +63,15 @@ namespace CDSystem.DeviceControl.Menu
                     SignalItem item = query[i];
                     SignalEnum kind = (SignalEnum)item.Kind;
 
-                    BlockingCollection<SignalData> SignalDatas = new BlockingCollection<SignalData>();
+                    BlockingCollection<SignalData> signalDatas = new BlockingCollection<SignalData>();
                     // Reuses the queue for this signal kind, or registers a new one.
                     if (GlobalSensorData.SignalDatasDic.ContainsKey(kind))
                     {
-                        SignalDatas = GlobalSensorData.SignalDatasDic[kind];
+                        signalDatas = GlobalSensorData.SignalDatasDic[kind];
                     }
                     else
                     {
-                        GlobalSensorData.SignalDatasDic.TryAdd(kind, SignalDatas);
+                        GlobalSensorData.SignalDatasDic.TryAdd(kind, signalDatas);
                     }
 
                     // These kinds carry text values, so SignalString is sent instead of the
@@ -82,11 +81,11 @@ namespace CDSystem.DeviceControl.Menu
                     {
                         // Item time is read as minutes from the replay start, e.g. Time 1.5 gives
                         // dt plus 90 seconds.
-                        SignalDatas.Add(new SignalData { DateTime = dt.AddMinutes(item.Time), SignalName = kind, Value = item.SignalString });
+                        signalDatas.Add(new SignalData { DateTime = dt.AddMinutes(item.Time), SignalName = kind, Value = item.SignalString });
                     }
                     else
                     {
-                        SignalDatas.Add(new SignalData { DateTime = dt.AddMinutes(item.Time), SignalName = kind, Value = item.Signal });
+                        signalDatas.Add(new SignalData { DateTime = dt.AddMinutes(item.Time), SignalName = kind, Value = item.Signal });
                     }
                     i++;
                     if (i > query.Count - 1)
