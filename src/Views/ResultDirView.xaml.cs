@@ -22,7 +22,7 @@ namespace CDSystem.DeviceControl.Views
         /// Stored from the constructor argument; nothing in this class reads it afterwards.
         /// </summary>
         private string selectedPath;
-        private CDSystem.Main.ViewManager.CommandModel.TreeNode methodNodes;
+        private CDSystem.Main.ViewManager.CommandModel.TreeNode resultNode;
 
         /// <summary>
         /// ResultDirView.xaml 的交互逻辑
@@ -64,7 +64,7 @@ namespace CDSystem.DeviceControl.Views
             };
             // The Result root may create child folders and accept pastes, but cannot be deleted or
             // renamed.
-            methodNodes = new TreeNode()
+            resultNode = new TreeNode()
             {
                 Id = resultfolder.Id,
                 Parent = projectNode,
@@ -87,28 +87,28 @@ namespace CDSystem.DeviceControl.Views
                 {
                     Id = nodevalue,
                     IsFixedIndex = true,
-                    Parent = methodNodes,
-                    Path = methodNodes.Path + "/" + "Manual",
+                    Parent = resultNode,
+                    Path = resultNode.Path + "/" + "Manual",
                     ShowText = "Manual",
                     FileType = "Directory",
                     IsRefresh = true,
                     IsPaste = true,
                 };
-                methodNodes.Children.Add(manual);
+                resultNode.Children.Add(manual);
             }
             // Children are loaded after Manual is added, so Manual stays first and is not
-            // repeated, because LoadFolderMethods skips folders named "Manual".
-            LoadFolderMethods(methodNodes);
-            projectNode.Children.Add(methodNodes);
+            // repeated, because LoadResultFolders skips folders named "Manual".
+            LoadResultFolders(resultNode);
+            projectNode.Children.Add(resultNode);
             _viewmodel.FolderFileNames.Add(projectNode);
         }
         /// <summary>
         /// Recursively adds only sub-directories, sorted directories first and then newest first.
         /// Folders named "Manual" are skipped along with their whole subtree.
         /// </summary>
-        private void LoadFolderMethods(TreeNode methodNodes)
+        private void LoadResultFolders(TreeNode parentNode)
         {
-            var folders = FolderBLL.GetChildFolders(methodNodes.Id);
+            var folders = FolderBLL.GetChildFolders(parentNode.Id);
             // A null or empty child list ends the recursion for this branch.
             if (folders == null || folders.Count == 0) return;
             var childFolders = from w in folders
@@ -126,20 +126,20 @@ namespace CDSystem.DeviceControl.Views
                         nodeItem = new TreeNode()
                         {
                             Id = item.Id,
-                            Parent = methodNodes,
-                            Path = methodNodes.Path + "/" + item.Description,
+                            Parent = parentNode,
+                            Path = parentNode.Path + "/" + item.Description,
                             LastedDateTime = item.LastModified.ToString(),
                             UserName = item.UserName,
                             ShowText = item.Description,
                             FileType = "Directory",
                             IsPaste = true,
                         };
-                        methodNodes.Children.Add(nodeItem);
+                        parentNode.Children.Add(nodeItem);
                     }
                     // nodeItem is null only for a skipped "Manual" folder, so its contents are
                     // never walked here.
                     if(nodeItem!=null)
-                        LoadFolderMethods(nodeItem);
+                        LoadResultFolders(nodeItem);
                 }
             }
         }

@@ -24,7 +24,7 @@ namespace CDSystem.DeviceControl.Views
         /// Stored from the constructor argument; nothing in this class reads it afterwards.
         /// </summary>
         private string selectedPath;
-        private TreeNode methodNodes;
+        private TreeNode resultNode;
         private TreeNode manualNode;
 
         /// <summary>
@@ -63,7 +63,7 @@ namespace CDSystem.DeviceControl.Views
                 IsExpanded = true,
                 IsRefresh=true,
             };
-            methodNodes = new TreeNode()
+            resultNode = new TreeNode()
             {
                 Id = resultfolder.Id,
                 Parent = projectNode,
@@ -85,18 +85,18 @@ namespace CDSystem.DeviceControl.Views
             {
                 Id = manualvalue,
                 IsFixedIndex=true,
-                Parent = methodNodes,
-                Path = methodNodes.Path + "/" + "Manual",
+                Parent = resultNode,
+                Path = resultNode.Path + "/" + "Manual",
                 ShowText = "Manual",
                 FileType = "Directory",
                 IsRefresh = true,
             };
-            treenodes.Add(methodNodes);
+            treenodes.Add(resultNode);
             treenodes.Add(manualNode);
             // Manual is added as the first child of Result before the stored folders are loaded.
-            methodNodes.Children.Add(manualNode);
-            LoadFolderMethods(methodNodes);
-            projectNode.Children.Add(methodNodes);
+            resultNode.Children.Add(manualNode);
+            LoadResultFolders(resultNode);
+            projectNode.Children.Add(resultNode);
             _folderViewModel.FolderFileNames.Add(projectNode);
         }
 
@@ -125,10 +125,10 @@ namespace CDSystem.DeviceControl.Views
                 }
                 if (method != null)
                 {
-                    var innerinfo = DeviceConfigBll.GetConfig(method.InstrumentConfigId);
-                    if (innerinfo != null)
+                    var deviceConfig = DeviceConfigBll.GetConfig(method.InstrumentConfigId);
+                    if (deviceConfig != null)
                     {
-                        deviceName = innerinfo.Description;
+                        deviceName = deviceConfig.Description;
                     }
                 }
                 var itemResult = new TreeNode()
@@ -165,9 +165,9 @@ namespace CDSystem.DeviceControl.Views
         /// Recursively builds folders and result files. Order is directories first, then newest
         /// first by Created.
         /// </summary>
-        private void LoadFolderMethods(TreeNode methodNodes)
+        private void LoadResultFolders(TreeNode parentNode)
         {
-            var folders = FolderBLL.GetChildFolders(methodNodes.Id);
+            var folders = FolderBLL.GetChildFolders(parentNode.Id);
             if (folders == null || folders.Count == 0) return;
             var childFolders = from w in folders
                                orderby Convert.ToInt32(w.IsDirectory) descending, // directory first
@@ -178,7 +178,7 @@ namespace CDSystem.DeviceControl.Views
             {
                 // A folder that holds a result is shown as a file, and its subfolders are not
                 // walked.
-                if(InsertTreeNodeByFolder(item.Id,item.UserName,methodNodes))
+                if(InsertTreeNodeByFolder(item.Id,item.UserName,parentNode))
                 {
                     continue;
                 }else if(item.IsDirectory)
@@ -192,8 +192,8 @@ namespace CDSystem.DeviceControl.Views
                         nodeItem = new TreeNode()
                         {
                             Id = item.Id,
-                            Parent = methodNodes,
-                            Path = methodNodes.Path + "/" + item.Description,
+                            Parent = parentNode,
+                            Path = parentNode.Path + "/" + item.Description,
                             LastedDateTime = item.LastModified.ToString(),
                             UserName = item.UserName,
                             ShowText = item.Description,
@@ -203,14 +203,14 @@ namespace CDSystem.DeviceControl.Views
                             IsRename = true,
                             IsRefresh = true,
                         };
-                        methodNodes.Children.Add(nodeItem);
+                        parentNode.Children.Add(nodeItem);
                         treenodes.Add(nodeItem);
                     }
                     else
                     {
                         nodeItem = manualNode;
                     }
-                    LoadFolderMethods(nodeItem);
+                    LoadResultFolders(nodeItem);
                 }
             }
         }
