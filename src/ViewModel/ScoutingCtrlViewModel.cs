@@ -53,11 +53,11 @@ namespace CDSystem.DeviceControl.ViewModel
             for (int i = 0; i < methods.Count; i++)
             {
                 //UI顯示的MethodName，也是SaveId，由順序排序使用，不會異動
-                MethodRowItem temp = new MethodRowItem(methods[i]) { MethodIndex = i };
+                MethodRowItem row = new MethodRowItem(methods[i]) { MethodIndex = i };
                 // Rows are named by position, so the third method shows as "Run3".
-                temp.MethodName = String.Format("Run{0}", (i + 1));
+                row.MethodName = String.Format("Run{0}", (i + 1));
 
-                MethodCollection.Add(temp);
+                MethodCollection.Add(row);
             }
 
             // The window title comes from the first method's result file name.

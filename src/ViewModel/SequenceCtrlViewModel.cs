@@ -21,7 +21,7 @@ namespace CDSystem.DeviceControl.ViewModel
         private MethodRowItem _currentMethod = null;
 
         private bool _stopFlag = false;
-        private readonly object StopFlagLock = new object();
+        private readonly object _stopFlagLock = new object();
 
         private BackgroundWorker _timerWorker = new BackgroundWorker();
         #endregion
@@ -93,9 +93,9 @@ namespace CDSystem.DeviceControl.ViewModel
             for (int i = 0; i < methods.Count; i++)
             {
                 //UI顯示的MethodName，也是SaveId，由順序排序使用，不會異動
-                MethodRowItem temp = new MethodRowItem(methods[i]) { MethodIndex = i };
+                MethodRowItem row = new MethodRowItem(methods[i]) { MethodIndex = i };
                 
-                MethodCollection.Add(temp);
+                MethodCollection.Add(row);
             }
 
             this.SequenceName = methods[0].ResultFileName;
@@ -170,14 +170,14 @@ namespace CDSystem.DeviceControl.ViewModel
         {
             set
             {
-                lock(StopFlagLock)
+                lock(_stopFlagLock)
                 {
                     _stopFlag = value;
                 }
             }
             get
             {
-                lock(StopFlagLock)
+                lock(_stopFlagLock)
                 {
                     return _stopFlag;
                 }
